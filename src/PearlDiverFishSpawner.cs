@@ -34,8 +34,8 @@ public class PearlDiverFishSpawner : MonoBehaviour
         {
             spawnTimer -= 0.02f;
         }
-        // Each fish handles "init" itself; a full pool returns null here.
-        fish.SendMessage("init", transform);
+        // Fish fall from the spawner at the swimmer's current speed; a full pool returns null here.
+        fish.GetComponent<MovingObstacle>().init(transform, krunchi.GetComponent<Swimmer>().getSpeed());
 
         LeanTween.delayedCall(gameObject, Random.Range(spawnTimer - 0.5f, spawnTimer + 0.5f), spawnFish);
     }
