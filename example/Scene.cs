@@ -17,7 +17,10 @@ public class Scene
     {
         GameObject made = new GameObject(name) { tag = tag };
         if (parent != null)
+        {
             made.transform.parent = parent.transform;
+            made.transform.localPosition = Vector3.zero;
+        }
         made.SetActive(active);
         return made;
     }
