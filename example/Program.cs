@@ -20,7 +20,6 @@ public static class Program
         Frames(1f);
         Console.WriteLine("Game: Play clicked");
         scene.playButton.GetComponent<tk2dUIItem>().SimulateClick();
-        Engine.Step(1 / 60f);
         Console.WriteLine("Game: finger down on the diver, sweeping across the screen");
         scene.diver.SendMessage("onDown");
         Input.mouseHeld = true;

@@ -53,7 +53,7 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             transform = Attach(new Transform());
