@@ -13,7 +13,7 @@ public class CliffScroller : MonoBehaviour {
 
 	void Update () {
 		// y stays in (-1, 0]. At 6.5 s, -1.3 wraps to -0.3.
-		float y = Mathf.Repeat(Time.time * -0.2f, -1f);
+		float y = -Mathf.Repeat(Time.time * 0.2f, 1f);
 		Vector2 offset = new Vector2 (savedOffset.x, y);
 		GetComponent<Renderer> ().sharedMaterial.SetTextureOffset ("_MainTex", offset);
 	}

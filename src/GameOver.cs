@@ -26,6 +26,7 @@ public class GameOver : MonoBehaviour
         }
         score.GetComponent<TMPro.TextMeshPro>().text = "0";
         newBest.SetActive(false);
+        showNew = false;
         best.GetComponent<TMPro.TextMeshPro>().text = ObscuredPrefs.GetInt(gameName + "BestScore").ToString();
         // The best score is updated and submitted only on a strict improvement; ties keep showNew
         // false.

@@ -66,8 +66,10 @@ public class PearlDiverObstacleSpawner : MonoBehaviour
         {
             spawnTimer -= 0.01f;
         }
-        // Obstacles fall at the swimmer's current speed, so difficulty rises with it.
-        obstacle.GetComponent<MovingObstacle>().init(transform, krunchi.GetComponent<Swimmer>().getSpeed());
+        // Obstacles fall at the swimmer's current speed, so difficulty rises with it; a full pool
+        // returns null and skips this spawn.
+        if (obstacle != null)
+            obstacle.GetComponent<MovingObstacle>().init(transform, krunchi.GetComponent<Swimmer>().getSpeed());
 
         LeanTween.delayedCall(gameObject, Random.Range(spawnTimer - 0.5f, spawnTimer + 0.5f), spawnObstacle);
     }

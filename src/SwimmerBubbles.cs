@@ -7,7 +7,7 @@ public class SwimmerBubbles : MonoBehaviour
 
     void Start()
     {
-        // Unlike other pools this caller checks for null, since 25 bubbles can all be in flight.
+        // This caller checks for null, since 25 bubbles can all be in flight.
         ObjectPoolingManager.Instance.CreatePool(bubble, 15, 25);
         LeanTween.delayedCall(gameObject, 0.5f, spawnBubble);
     }
@@ -18,7 +18,7 @@ public class SwimmerBubbles : MonoBehaviour
         if (newBubble)
         {
             float x = findNextRandomPos();
-            newBubble.transform.position = new Vector3(transform.TransformPoint(transform.localPosition).x + x, transform.TransformPoint(transform.localPosition).y + 0.5f, 0f);
+            newBubble.transform.position = new Vector3(transform.position.x + x, transform.position.y + 0.5f, 0f);
             newBubble.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
             LeanTween.moveLocalY(newBubble, transform.position.y - 1, 0.5f);
             LeanTweenExtension.setSprite(LeanTween.alpha(newBubble, 0f, 0.5f)).setOnComplete(onDone).setOnCompleteParam(newBubble);

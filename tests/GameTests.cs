@@ -484,6 +484,11 @@ public class GameTests : IDisposable
         GameObject[] taken = Enumerable.Range(0, 16).Select(i => pools.GetObject("obstacle")).ToArray();
         Assert.Equal(15, taken.Take(15).Distinct().Count(o => o != null));
         Assert.Null(taken[15]);
+        s.game.GetComponent<PearlDiverObstacleSpawner>().go();
+        Frames(3f);
+        taken[1].SetActive(false);
+        Frames(3f);
+        Assert.Equal(s.game.transform, taken[1].transform.parent);
 
         GameObject blocker = taken[0];
         blocker.transform.position = new Vector3(-0.5f, 10);

@@ -95,11 +95,10 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        // t - floor(t / length) * length, unclamped, so a negative length wraps into (length, 0]:
-        // Repeat(-1.3, -1) is -0.3.
+        // Loops t into [0, length]; the result is clamped there, so a negative length gives 0.
         public static float Repeat(float t, float length)
         {
-            return t - (float)System.Math.Floor(t / length) * length;
+            return Clamp(t - (float)System.Math.Floor(t / length) * length, 0f, length);
         }
 
         public static float Clamp(float value, float min, float max)
