@@ -83,7 +83,7 @@ public class GameOver : MonoBehaviour
     void setScore()
     {
         // Counts up from 0 to the final score over 0.5 s.
-        LeanTween.value(gameObject, onSetScore, 0, (float)ObscuredPrefs.GetInt(gameName + "CurrentScore"), 0.5f).setOnComplete(onCompleteScore);
+        LeanTween.value(gameObject, onSetScore, 0, ObscuredPrefs.GetInt(gameName + "CurrentScore"), 0.5f).setOnComplete(onCompleteScore);
     }
 
     void onSetScore(float val)

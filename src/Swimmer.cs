@@ -24,8 +24,7 @@ public class Swimmer : MonoBehaviour
     {
         ObjectPoolingManager.Instance.destroy();
         ObscuredPrefs.SetInt("PearlDiverCurrentScore", 0);
-        Color alphaColor = baseColor;
-        middle.GetComponent<tk2dSprite>().color = alphaColor;
+        middle.GetComponent<tk2dSprite>().color = baseColor;
     }
 
     void OnTriggerEnter2D (Collider2D col)
@@ -175,7 +174,7 @@ public class Swimmer : MonoBehaviour
 
     void setPosition()
     {
-        Vector2 pos = (Vector2)_lastScreenPos;
+        Vector2 pos = _lastScreenPos;
         pos.y = transform.position.y;
 
         float distance = (transform.position - tk2dCamera.Instance.ScreenCamera.transform.position).z; //We will find the distance from the camera to the game object by subtracting the game objects z position from the camera
