@@ -26,8 +26,8 @@ public class LinkOpener : MonoBehaviour {
 			int num = appList.Call<int>("size");
 			for(int i=0; i<num; i++){
 				AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
-				string packageNames = appInfo.Get<string>("packageName");
-				if(packageNames.CompareTo("com.facebook.katana") == 0){
+				string packageName = appInfo.Get<string>("packageName");
+				if(packageName.CompareTo("com.facebook.katana") == 0){
 					Application.OpenURL ("fb://page/123456789012345"); 
 					canClick = true;
 					return;

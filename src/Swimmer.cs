@@ -14,7 +14,7 @@ public class Swimmer : MonoBehaviour
     bool canMove = true;
     bool firstClick = true;
     float speed = 3f;
-    private Vector2 _lastScreenPos = Vector2.zero;
+    private Vector2 _lastWorldPos = Vector2.zero;
     Color baseColor = new Color32(206, 127, 9, 255);
 
     /// <summary>
@@ -94,17 +94,17 @@ public class Swimmer : MonoBehaviour
     {
         if (vis == false)
         {
-            foreach (tk2dSprite a in GetComponentsInChildren<tk2dSprite>())
+            foreach (tk2dSprite sprite in GetComponentsInChildren<tk2dSprite>())
             {
-                a.color = new Color(1, 1, 1, 0);
+                sprite.color = new Color(1, 1, 1, 0);
             }
             bubbles.SetActive(false);
         }
         else
         {
-            foreach (tk2dSprite a in GetComponentsInChildren<tk2dSprite>())
+            foreach (tk2dSprite sprite in GetComponentsInChildren<tk2dSprite>())
             {
-                a.color = new Color(1, 1, 1, 1);
+                sprite.color = new Color(1, 1, 1, 1);
             }
             middle.GetComponent<tk2dSprite>().color = baseColor;
             bubbles.SetActive(true);
@@ -158,7 +158,7 @@ public class Swimmer : MonoBehaviour
                         else {
                             screenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
                         }
-                        _lastScreenPos = tk2dCamera.Instance.ScreenCamera.ScreenToWorldPoint(screenPoint);
+                        _lastWorldPos = tk2dCamera.Instance.ScreenCamera.ScreenToWorldPoint(screenPoint);
                         setPosition();
                     }
                 }
@@ -174,7 +174,7 @@ public class Swimmer : MonoBehaviour
 
     void setPosition()
     {
-        Vector2 pos = _lastScreenPos;
+        Vector2 pos = _lastWorldPos;
         pos.y = transform.position.y;
 
         float distance = (transform.position - tk2dCamera.Instance.ScreenCamera.transform.position).z; //We will find the distance from the camera to the game object by subtracting the game objects z position from the camera
@@ -183,8 +183,8 @@ public class Swimmer : MonoBehaviour
 
         // x stays in [-2.3, 2.3]; y is clamped between the bottom edge +1 and 85% of the view −1,
         // then lifted by 2.
-        pos.x = Mathf.Clamp(_lastScreenPos.x, -2.3f, 2.3f); //Here we clamp the X and Y position to make sure the game object can not go outside the screen.
-        pos.y = Mathf.Clamp(_lastScreenPos.y, bottom + 1, top - 1) + 2;
+        pos.x = Mathf.Clamp(_lastWorldPos.x, -2.3f, 2.3f); //Here we clamp the X and Y position to make sure the game object can not go outside the screen.
+        pos.y = Mathf.Clamp(_lastWorldPos.y, bottom + 1, top - 1) + 2;
 
         transform.position = pos;  //After we clamp the position we tell the game object to move to that position.
     }
