@@ -95,7 +95,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        // Loops t into [0, length]; the result is clamped there, so a negative length gives 0.
+        // Loops t into [0, length]; the result is clamped there, so a negative length gives 0, or
+        // length itself where t is a whole multiple of it.
         public static float Repeat(float t, float length)
         {
             return Clamp(t - (float)System.Math.Floor(t / length) * length, 0f, length);
